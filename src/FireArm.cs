@@ -25,6 +25,12 @@ public class FireArm : ItemObjBase
     private float bulletDamage = 100.0f;
     [SerializeField]
     private float bulletSpeed = 100.0f;
+    [SerializeField]
+    private bool automatic = false;
+    [SerializeField]
+    private float fireInterval = 0.1f;
+
+    private float timeLastShot = float.NegativeInfinity;
 
 
 
@@ -45,6 +51,8 @@ public class FireArm : ItemObjBase
     public override void attack1(Vector2 shootPosition, float shootDirection, int seed, LayerMask damageMask, GameObject user)
     {
         Random.seed = seed;
+        ammo--;
+        timeLastShot = Time.realtimeSinceStartup;
 
         for (int i = 0; i < pellet; i++)
         {
@@ -60,6 +68,31 @@ public class FireArm : ItemObjBase
             BulletBase bull = bulletObj.GetComponent<BulletBase>();
             bull.initializeBullet(bulletDamage, bulletSpeed, damageMask, user);
         }
+    }
+
+    public GameObject bullet
+    {
+        set { bulletPrefab = value; }
+    }
+
+    public bool isAutomatic()
+    {
+        return automatic;
+    }
+
+    public bool hasBullet()
+    {
+        return ammo > 0;
+    }
+
+    public bool hasCoolDown()
+    {
+        return Time.realtimeSinceStartup >= timeLastShot + fireInterval;
+    }
+
+    public float getAngle()
+    {
+        return transform.rotation.eulerAngles.z;
     }
 
     public void reload()

@@ -61,7 +61,7 @@ public class WeaponHandlingNetSync : MonoBehaviour
             
             if (activeWeapon != null && prevActiveWeapon != activeWeapon) //change weapon?
             {
-                activeWeapon.GetComponent<GunNew>().bullet = inventory.getActiveBullet_localPlayer();
+                activeWeapon.GetComponent<FireArm>().bullet = inventory.getActiveBullet_localPlayer();
                 prevActiveWeapon = activeWeapon;
             }
 
@@ -81,7 +81,7 @@ public class WeaponHandlingNetSync : MonoBehaviour
 
             if (activeWeapon != null)
             {
-                GunNew gun = activeWeapon.GetComponent<GunNew>();
+                FireArm gun = activeWeapon.GetComponent<FireArm>();
                 //Shoot Bullet
                 if (Input.GetKeyDown(keyAttack1) || (Input.GetKey(keyAttack1) && gun.isAutomatic()))
                 {
@@ -91,12 +91,12 @@ public class WeaponHandlingNetSync : MonoBehaviour
                         netSync.sendBuf_snapShot_b[7] = true;
                         netSync.sendBuf_snapShot_i[4] = seed;
                         netSync.sendBuf_snapShot_f[12] = gun.getAngle();
-                        netSync.sendBuf_snapShot_f[10] = gun.getMuzzle().x;
-                        netSync.sendBuf_snapShot_f[11] = gun.getMuzzle().y;
+                        netSync.sendBuf_snapShot_f[10] = gun.getMuzzlePosition().x;
+                        netSync.sendBuf_snapShot_f[11] = gun.getMuzzlePosition().y;
                         netSync.sendBuf_snapShot_f[13] = Time.realtimeSinceStartup;
                         netSync.sendBuf_snapShot_go[6] = activeWeapon;
                         UnityEngine.Random.seed = seed;
-                        gun.shoot(false);
+                        gun.attack1(gun.getMuzzlePosition(), gun.getAngle(), seed, damageMask, gameObject);
                     }
                 }
             }
@@ -130,7 +130,7 @@ public class WeaponHandlingNetSync : MonoBehaviour
             {
  
                 UnityEngine.Random.seed = _seed;
-                _activeWeapon.GetComponent<GunNew>().spawnBullet(new Vector2(_x, _y), _rot, netSync.isServer, this.gameObject);
+                _activeWeapon.GetComponent<FireArm>().attack1(new Vector2(_x, _y), _rot, _seed, damageMask, this.gameObject);
 
                 netSync.receiveBuf_snapShot_b[7] = false;
 

@@ -48,6 +48,11 @@ public class Gun : ItemBase
 
     public void shoot(Vector2 posMuzzle, Quaternion rotGun, int seed)
     {
+        if (ammo <= 0)
+        {
+            return;
+        }
+        ammo--;
         Random.seed = seed;
 
         for (int i = 0; i < pellet; i++)

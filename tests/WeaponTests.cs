@@ -197,9 +197,15 @@ public class WeaponTests
         Gun gun = gunOn(host);
         run(1);
         Assert.Equal(ItemType.Gun, gun.getItemType());
+        set(gun, "ammo", 1);
+        gun.shoot(gun.getMuzzlePosition(), gun.transform.rotation, 3);
         gun.shoot(gun.getMuzzlePosition(), gun.transform.rotation, 3);
         run(30);
         Assert.Equal(0, health(client));
+        Assert.Single(bullets());
+        gun.reload();
+        gun.shoot(gun.getMuzzlePosition(), gun.transform.rotation, 3);
+        Assert.Equal(2, bullets().Count);
     }
 
     [Fact]

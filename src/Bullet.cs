@@ -29,7 +29,7 @@ public class Bullet : MonoBehaviour
             float distance = Time.deltaTime * bulletSpeed;
 
 
-            RaycastHit2D hit = Physics2D.Raycast(p1, dir, distance, (int)damageMask);
+            RaycastHit2D hit = Physics2D.Raycast(p1, dir, distance, damageMask);
 
             if (hit.collider != null)
             {

@@ -27,7 +27,7 @@ public class BulletBase : MonoBehaviour
             float distance = Time.deltaTime * _bulletSpeed;
 
 
-            RaycastHit2D hit = Physics2D.Raycast(p1, dir, distance, (int)_damageMask);
+            RaycastHit2D hit = Physics2D.Raycast(p1, dir, distance, _damageMask);
 
             if (hit.collider != null)
             {
